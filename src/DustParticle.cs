@@ -1,0 +1,19 @@
+/*
+ * An empty behaviour whose Start and Update hooks do nothing.
+ */
+using UnityEngine;
+
+public class DustParticle : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

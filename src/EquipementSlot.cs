@@ -1,0 +1,43 @@
+/*
+ * An equipment slot that accepts being emptied, or an EquipableItem of its own EquipementType
+ * whose requirements the player currently meets.
+ */
+using UnityEngine;
+
+public class EquipementSlot : ItemSlot
+{
+    public EquipementType EquipementType;
+
+    protected override void OnValidate()
+    {
+        base.OnValidate();
+        // Names the object after its type in the editor, such as "Helmet Slot".
+        gameObject.name = EquipementType.ToString() + " Slot";
+    }
+
+    public override bool CanReceiveItem(Item item)
+    {
+        // Null is accepted so the slot can be emptied.
+        if (item == null)
+        {
+            return true;
+        }
+        EquipableItem EquipableItem = item as EquipableItem;
+        if (EquipableItem == null)
+        {
+            return false;
+        }
+        // Refreshes canEquip against the player's current level and class before deciding.
+        EquipableItem.CheckItemRequirements();
+        if (EquipableItem.canEquip)
+        {
+            return EquipableItem != null && EquipableItem.EquipementType == EquipementType;
+        }
+        else
+        {
+            return false;
+        }
+
+
+    }
+}

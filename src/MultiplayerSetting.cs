@@ -1,0 +1,35 @@
+/*
+ * Keeps one shared instance of the lobby and scene settings in a static field and destroys any
+ * later copy of this object.
+ */
+using UnityEngine;
+
+public class MultiplayerSetting : MonoBehaviour
+{
+    public static MultiplayerSetting multiplayerSetting;
+    public bool delayStart;
+    public int maxPlayers;
+    public int menuScene;
+    public int multiplayerScene;
+    public int map1Scene;
+
+
+
+    private void Awake()
+    {
+        // The first instance to wake claims the static reference.
+        if (MultiplayerSetting.multiplayerSetting == null)
+        {
+            MultiplayerSetting.multiplayerSetting = this;
+        }
+        else
+        {
+            if (MultiplayerSetting.multiplayerSetting != this)
+            {
+                Destroy(this.gameObject);
+            }
+
+            DontDestroyOnLoad(this.gameObject);
+        }
+    }
+}
