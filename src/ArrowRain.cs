@@ -22,8 +22,8 @@ public class ArrowRain : MonoBehaviour
     }
     public int CalculateDamage()
     {
-        // Dexterity 5 and skill level 2 at index 3 give 50 + 20 = 70.
-        return (playerStats.dexterity * 10) + (playerStats.skillLevels[3] * 10);
+        // Dexterity 5 and skill level 2 give 50 + 20 = 70.
+        return (playerStats.dexterity * 10) + (playerStats.skillLevels[1] * 10);
     }
 
     public void DestroyMe()

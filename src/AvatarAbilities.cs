@@ -364,6 +364,7 @@ public class AvatarAbilities : MonoBehaviour
     {
         weapon = avatarSetup.myCharacter.GetComponent<KnightAttack>().SpawnWeapon();
         GameObject HeavySlash = PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "Abilities", "HeavySlashParent"), avatarSetup.myCharacter.GetComponent<KnightAttack>().firePoint.transform.position, weapon.transform.rotation);
+        HeavySlash.transform.parent = transform;
         Animator weaponAnim = weapon.GetComponent<Animator>();
         weaponAnim.SetBool("HeavyBlow", true);
     }
@@ -526,7 +527,7 @@ public class AvatarAbilities : MonoBehaviour
     void CircleOfAid()
     {
         GameObject CoA = PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "Abilities", "CircleOfAid"), transform.position, Quaternion.identity);
-        CoA.GetComponent<CircleOfAid>().healAmount = playerStats.skillLevels[2] * 4;
+        CoA.GetComponent<CircleOfAid>().healAmount = playerStats.skillLevels[1] * 4;
     }
 
     void EverythingWillFreeze()

@@ -2,7 +2,6 @@
  * Shows a red warning in Description while no Chat AppId is set in the Photon server settings, and
  * clears the text once one is set.
  */
-using ExitGames.Client.Photon;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.UI;

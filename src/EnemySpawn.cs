@@ -8,7 +8,6 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 using Photon.Pun;
-using Pathfinding;
 
 
 

@@ -163,7 +163,7 @@ public class EnemyStats : MonoBehaviour, IPunObservable
                     ChangeHealth(-damage);
                     Debug.Log("hit: " + Convert.ToString(collision.gameObject.name) + "dmg: " + Convert.ToString(damage));
                 }
-                else if (collision.gameObject.name == "HeavySlash(Clone)")
+                else if (collision.gameObject.name == "HeavySlash")
                 {
                     int damage = collision.gameObject.GetComponent<HeavySlash>().CalculateDamage();
                     ChangeHealth(-damage);

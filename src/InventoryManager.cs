@@ -9,11 +9,8 @@
  */
 using Photon.Chat;
 using Photon.Pun;
-using Photon.Pun.Demo.Asteroids;
-using Photon.Pun.Demo.PunBasics;
 using Photon.Realtime;
 using System.IO;
-using Unity.Collections.LowLevel.Unsafe;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

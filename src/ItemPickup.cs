@@ -36,6 +36,7 @@ public class ItemPickup : MonoBehaviour
             if (!isEmpty && !inventory.IsFull())
             {
                 inventory.AddItem(Instantiate(item));
+                QuestLog.MyInstance.UpdateObjectives(item.ItemName);
                 isEmpty = true;
                 //destroy in each script
                 GetComponent<PhotonView>().RPC("destroy", RpcTarget.AllBuffered);

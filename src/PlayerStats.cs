@@ -378,6 +378,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
 
     private void RespawnByTeammate()
     {
+        IsDead = false;
         animator.SetBool("death", false);
         this.transform.position = this.transform.position;
         // Both revive paths return the player at half health and half mana.

@@ -17,8 +17,8 @@ public class QuickBarInventory : MonoBehaviour
 
     [SerializeField]
     Transform itemsParent;
-    [SerializeField]
-    ItemSlot[] itemSlots;
+    public ItemSlot[] itemSlots;
+    public event Action<ItemSlot> OnLeftClickEvent;
     public event Action<ItemSlot> OnPointerEnterEvent;
     public event Action<ItemSlot> OnPointerExitEvent;
     public event Action<ItemSlot> OnRightClickEvent;
@@ -40,6 +40,7 @@ public class QuickBarInventory : MonoBehaviour
         {
             itemSlots[i].OnPointerEnterEvent += OnPointerEnterEvent;
             itemSlots[i].OnPointerExitEvent += OnPointerExitEvent;
+            itemSlots[i].OnLeftClickEvent += OnLeftClickEvent;
             itemSlots[i].OnRightClickEvent += OnRightClickEvent;
             itemSlots[i].OnBeginDragEvent += OnBeginDragEvent;
             itemSlots[i].OnEndDragEvent += OnEndDragEvent;
