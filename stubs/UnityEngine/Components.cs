@@ -162,6 +162,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        [NonSerialized] readonly List<(ClipEvent e, Coroutine pending)> playing = new List<(ClipEvent, Coroutine)>();
         public List<ClipEvent> clipEvents = new List<ClipEvent>();
 
         object Get(string n) => parameters.TryGetValue(n, out object v) ? v : null;
@@ -177,11 +178,14 @@ namespace UnityEngine
             object old = Get(n);
             parameters[n] = v;
             if (Convert.ToDouble(old ?? 0) == Convert.ToDouble(v)) return;
+            // leaving the state cancels the clip's events that have not fired yet
+            foreach (var p in playing.Where(p => p.e.parameter == n)) p.pending.done = true;
+            playing.RemoveAll(p => p.pending.done);
             foreach (ClipEvent e in clipEvents.Where(e => e.parameter == n && Convert.ToDouble(e.value) == Convert.ToDouble(v)))
                 Fire(e);
         }
 
-        void Fire(ClipEvent e) => Engine.Schedule(this, e.delay, () => gameObject.SendMessage(e.message));
+        void Fire(ClipEvent e) => playing.Add((e, Engine.Schedule(this, e.delay, () => gameObject.SendMessage(e.message))));
 
         void Start()
         {

@@ -44,6 +44,8 @@ namespace UnityEngine
         }
     }
 
+    public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
+
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject, new() => new T { name = typeof(T).Name };
@@ -89,7 +91,11 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T);
+        public T GetComponent<T>()
+        {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+            return (T)(object)components.FirstOrDefault(c => c is T);
+        }
         public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -218,7 +224,8 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
-            if (newParent == parentTransform) return;
+            // the engine refuses a transform as its own parent
+            if (newParent == parentTransform || newParent == this) return;
             bool was = gameObject.activeInHierarchy;
             Vector3 pos = position;
             Quaternion rot = rotation;

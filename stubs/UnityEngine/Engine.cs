@@ -18,7 +18,7 @@ namespace UnityEngine
         internal double resumeAt;
         internal int lastFrame;
         internal Coroutine waitFor;
-        internal bool done;
+        internal bool done, nextFrame;
         internal Coroutine(Behaviour owner, IEnumerator e) { this.owner = owner; stack.Push(e); }
     }
 
@@ -107,7 +107,7 @@ namespace UnityEngine
             Send("Update");
             foreach (Coroutine r in routines.ToArray())
             {
-                if (r.done || r.lastFrame == Frame || (r.waitFor != null && !r.waitFor.done) || time + 1e-4 < r.resumeAt) continue;
+                if (r.done || (r.nextFrame && r.lastFrame == Frame) || (r.waitFor != null && !r.waitFor.done) || time + 1e-4 < r.resumeAt) continue;
                 Advance(r);
             }
             routines.RemoveAll(r => r.done);
@@ -181,6 +181,7 @@ namespace UnityEngine
             r.lastFrame = Frame;
             r.waitFor = null;
             r.resumeAt = 0;
+            r.nextFrame = false;
             while (r.stack.Count > 0)
             {
                 IEnumerator top = r.stack.Peek();
@@ -193,7 +194,7 @@ namespace UnityEngine
                     case WaitForSeconds w: r.resumeAt = time + w.seconds; return;
                     case IEnumerator nested: r.stack.Push(nested); continue;
                     case Coroutine c: r.waitFor = c; return;
-                    default: return;
+                    default: r.nextFrame = true; return;
                 }
             }
             r.done = true;
@@ -201,7 +202,7 @@ namespace UnityEngine
 
         internal static IEnumerator Repeat(MonoBehaviour b, string method, float delay, float rate)
         {
-            if (delay > 0) yield return new WaitForSeconds(delay);
+            yield return new WaitForSeconds(delay);
             while (true)
             {
                 Call(b, method);
@@ -211,10 +212,10 @@ namespace UnityEngine
         }
 
         /// <summary>Runs an action after a delay, for as long as the owner stays alive and active.</summary>
-        internal static void Schedule(Behaviour owner, float delay, Action action)
+        internal static Coroutine Schedule(Behaviour owner, float delay, Action action)
         {
             IEnumerator Later() { yield return new WaitForSeconds(delay); action(); }
-            StartRoutine(owner, Later());
+            return StartRoutine(owner, Later());
         }
 
         internal static void Wake(Component c)
