@@ -1,7 +1,8 @@
 /*
  * The room's side of the game. Once a room is joined, the master loads the start location for the
  * whole room. Every game scene that loads while in a room gets the local PhotonNetworkPlayer,
- * which spawns the avatar. The portal asks it for the next map. One instance survives scene loads.
+ * which spawns the avatar. The portal asks it for the next map, for which the local character is
+ * saved first. One instance survives scene loads.
  */
 using System.IO;
 using Photon.Pun;
@@ -45,11 +46,23 @@ public class PhotonRoom : MonoBehaviourPunCallbacks
 
     public void GoToMap1()
     {
-        PhotonNetwork.LoadLevel(MultiplayerSetting.multiplayerSetting.map1Scene);
+        LoadMap(MultiplayerSetting.multiplayerSetting.map1Scene);
     }
 
     public void GoToMultiplayer()
     {
-        PhotonNetwork.LoadLevel(MultiplayerSetting.multiplayerSetting.multiplayerScene);
+        LoadMap(MultiplayerSetting.multiplayerSetting.multiplayerScene);
+    }
+
+    /// <summary>Saves the local character first, as leaving for the menu does, so the next map
+    /// loads its progress.</summary>
+    void LoadMap(int scene)
+    {
+        foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player"))
+        {
+            if (player.GetComponent<PhotonView>().IsMine)
+                player.GetComponent<PlayerStats>().Save();
+        }
+        PhotonNetwork.LoadLevel(scene);
     }
 }
