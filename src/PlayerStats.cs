@@ -208,6 +208,9 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
 
     public void Save()
     {
+        // Only the owner's character belongs in this client's save slot.
+        if (!PV.IsMine)
+            return;
         // The avatar's characterValue is saved alongside the stats and the leveling data.
         int x = gameObject.GetComponent<AvatarSetup>().characterValue;
         SaveSystem.SavePlayer(this, gameObject.GetComponent<PlayerLeveling>(), System.Convert.ToString(playerInfo.currentSlot), x);
