@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+
+public class QuestTests : GameTest
+{
+    [Fact]
+    public void EnteringTheMapGivesTheFirstQuestShownInTheLog()
+    {
+        NewCharacter(0);
+        Assert.Null(Find("QuestText"));
+        Play("press L");
+        Assert.Equal("Herbalist\nBring two herbs.\nherb: 0/2\n", Text("QuestText"));
+        Play("press L");
+        Assert.Null(Find("QuestText"));
+    }
+
+    [Fact]
+    public void PickingUpTheWantedItemsCompletesTheQuest()
+    {
+        NewCharacter(0);
+        Play("press B");
+        foreach (string pickup in new[] { "HealthPotion", "Herb", "Herb" })
+        {
+            Avatar.transform.position = Find(pickup).transform.position;
+            Play("wait 0.1\npress E\nwait 0.1");
+            Avatar.transform.position = Vector3.zero;
+            Play("wait 0.1");
+            if (pickup == "HealthPotion") Assert.Equal(0, Quest.MyCollectObjectives[0].MyCurrentAmount);
+        }
+        Play("press L");
+        Assert.Equal("Herbalist (Complete)\nBring two herbs.\nherb: 2/2\n", Text("QuestText"));
+        Assert.Equal(1, Count("Quest complete: Herbalist"));
+    }
+
+    static Quest Quest => ((Quest[])typeof(QuestGiver).GetField("quests", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+        .GetValue(Find("QuestGiver").GetComponent<QuestGiver>()))[0];
+}
