@@ -467,6 +467,7 @@ public class AvatarAbilities : MonoBehaviour
     void Multishot()
     {
         int amountOfArrows = Math.Min(3 + (playerStats.skillLevels[3] / 3), 25);
+        Quaternion aim = avatarSetup.myCharacter.GetComponent<ArcherAttack>().firePoint.localRotation;
         Quaternion rotationChange = Quaternion.Euler(0f, 0f, 360 - (amountOfArrows / 2 * 5));
         avatarSetup.myCharacter.GetComponent<ArcherAttack>().firePoint.transform.rotation *= rotationChange;
         for (int i = 0; i < amountOfArrows; i++)
@@ -475,6 +476,8 @@ public class AvatarAbilities : MonoBehaviour
             GameObject newArrow = avatarSetup.myCharacter.GetComponent<ArcherAttack>().Shoot(rotationChange2);
             newArrow.GetComponent<SpriteRenderer>().sprite = skill4ArcherSprite;
         }
+        // The fan turned the fire point; later shots aim straight again.
+        avatarSetup.myCharacter.GetComponent<ArcherAttack>().firePoint.localRotation = aim;
     }
 
 

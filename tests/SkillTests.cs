@@ -128,6 +128,7 @@ public class SkillTests : GameTest
         Assert.All(arrows, a => Assert.Equal("Skill4_Archer", a.GetComponent<SpriteRenderer>().sprite.name));
         Play("wait 0.3");
         Assert.Equal(1, Count("arrow hit"));
+        Assert.Equal(0f, Find("Archer(Clone)/Aim/FirePoint").transform.localRotation.eulerAngles.z, 3);
     }
 
     [Fact]
