@@ -42,6 +42,19 @@ public abstract class GameTest
         Play($"click NewGame\nclick Slot{slot}\nclick \"New Character/{Classes[characterClass]}\"\nclick {start}\nwait 1.5");
     }
 
+    /// <summary>Opens the bag, walks onto each pickup and presses E.</summary>
+    protected void PickUp(params string[] pickups)
+    {
+        if (Find("InventoryPanel") == null) Play("press B");
+        foreach (string name in pickups)
+        {
+            Avatar.transform.position = Find(name).transform.position;
+            Play("wait 0.1\npress E\nwait 0.1");
+            Avatar.transform.position = Vector3.zero;
+            Play("wait 0.1");
+        }
+    }
+
     protected static GameObject Find(string name) => GameObject.Find(name);
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
     protected static GameObject Avatar => GameObject.Find("PlayerAvatar(Clone)");

@@ -5,19 +5,6 @@ using Xunit;
 
 public class InventoryTests : GameTest
 {
-    /// <summary>Opens the bag, walks onto each pickup and presses E.</summary>
-    void PickUp(params string[] pickups)
-    {
-        if (Find("InventoryPanel") == null) Play("press B");
-        foreach (string name in pickups)
-        {
-            Avatar.transform.position = Find(name).transform.position;
-            Play("wait 0.1\npress E\nwait 0.1");
-            Avatar.transform.position = Vector3.zero;
-            Play("wait 0.1");
-        }
-    }
-
     static Item ItemIn(string slot) => Get<ItemSlot>(slot).Item;
 
     [Fact]

@@ -18,15 +18,9 @@ public class QuestTests : GameTest
     public void PickingUpTheWantedItemsCompletesTheQuest()
     {
         NewCharacter(0);
-        Play("press B");
-        foreach (string pickup in new[] { "HealthPotion", "Herb", "Herb" })
-        {
-            Avatar.transform.position = Find(pickup).transform.position;
-            Play("wait 0.1\npress E\nwait 0.1");
-            Avatar.transform.position = Vector3.zero;
-            Play("wait 0.1");
-            if (pickup == "HealthPotion") Assert.Equal(0, Quest.MyCollectObjectives[0].MyCurrentAmount);
-        }
+        PickUp("HealthPotion");
+        Assert.Equal(0, Quest.MyCollectObjectives[0].MyCurrentAmount);
+        PickUp("Herb", "Herb");
         Play("press L");
         Assert.Equal("Herbalist (Complete)\nBring two herbs.\nherb: 2/2\n", Text("QuestText"));
         Assert.Equal(1, Count("Quest complete: Herbalist"));
