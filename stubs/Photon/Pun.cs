@@ -56,7 +56,6 @@ namespace Photon.Pun
     {
         readonly Queue<object> data;
         public bool IsWriting { get; }
-        public bool IsReading => !IsWriting;
         public PhotonStream(bool write, object[] incomingData)
         {
             IsWriting = write;

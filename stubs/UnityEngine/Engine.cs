@@ -36,7 +36,6 @@ namespace UnityEngine
         public static int Frame { get; private set; }
         /// <summary>Where log lines go; each is prefixed with the game time.</summary>
         public static Action<string> LogSink = Console.WriteLine;
-        public static readonly List<string> LogLines = new List<string>();
         static int suspended;
         static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly List<(Object obj, double at)> destroys = new List<(Object, double)>();
@@ -46,7 +45,6 @@ namespace UnityEngine
         public static void Log(string message)
         {
             string line = $"[{time:F2}s] {message}";
-            LogLines.Add(line);
             LogSink?.Invoke(line);
         }
 
@@ -58,7 +56,7 @@ namespace UnityEngine
                 go.destroyed = true;
                 foreach (Component c in go.components) c.destroyed = true;
             }
-            Roots.Clear(); routines.Clear(); destroys.Clear(); LogLines.Clear();
+            Roots.Clear(); routines.Clear(); destroys.Clear();
             time = 0; Frame = 0; suspended = 0; pendingSceneLoad = null;
             Random.rng = new System.Random(1);
             Input.Reset();
@@ -206,7 +204,6 @@ namespace UnityEngine
             while (true)
             {
                 Call(b, method);
-                if (rate < 0) yield break;
                 yield return new WaitForSeconds(rate);
             }
         }

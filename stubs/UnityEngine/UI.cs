@@ -102,7 +102,6 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         float min, max = 1, current;
-        public float minValue { get => min; set { min = value; this.value = current; } }
         public float maxValue { get => max; set { max = value; this.value = current; } }
         public float value { get => current; set => current = Mathf.Clamp(value, min, max); }
     }
