@@ -1,7 +1,7 @@
 /*
  * Lets a player pick up an item lying in the world. Entering the trigger marks the item in range
- * and finds the bag panel. Pressing E then adds a copy of the item, and a buffered RPC destroys
- * the pickup on every client.
+ * and finds the bag panel. Pressing E then adds a copy of the item, counts it for the quest log's
+ * collect objectives, and a buffered RPC destroys the pickup on every client.
  */
 using UnityEngine;
 using UnityEngine.UI;
