@@ -18,6 +18,7 @@ public abstract class GameTest
     {
         // ItemSaveIO reads the path once, so it is set before any test touches it
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Saves);
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Saves, true);
     }
 
     protected GameTest()
