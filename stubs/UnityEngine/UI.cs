@@ -101,9 +101,9 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        float min, max = 1, current;
+        float max = 1, current;
         public float maxValue { get => max; set { max = value; this.value = current; } }
-        public float value { get => current; set => current = Mathf.Clamp(value, min, max); }
+        public float value { get => current; set => current = Mathf.Clamp(value, 0, max); }
     }
 }
 
