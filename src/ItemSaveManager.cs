@@ -135,6 +135,9 @@ public class ItemSaveManager : MonoBehaviour
 
     private void SaveItems(System.Collections.Generic.IList<ItemSlot> itemSlots, string fileName)
     {
+        // Only the owner's items belong in this client's save files.
+        if (!GetComponentInParent<Photon.Pun.PhotonView>().IsMine)
+            return;
         string filename = "Player." + fileName;
         // Save the items
         // Create item container aka. player's inventory

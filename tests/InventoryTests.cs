@@ -140,4 +140,14 @@ public class InventoryTests : GameTest
         Assert.Equal("Old Ring", ItemIn("BagSlot1").ItemName);
         Assert.False(File.Exists(Path.Combine(Saves, "Player.Inventory1.dat")));
     }
+
+    [Fact]
+    public void ATeammatesAvatarLeavesTheItemSavesAlone()
+    {
+        NewCharacter(0, start: "StartOnline");
+        Play("join Bob 3 3\nwait 2");
+        PickUp("HealthPotion");
+        Play("press K\nquit");
+        Assert.Equal("8", ItemSaveIO.LoadItems("Player.Inventory1").SavedSlots[0].ItemID);
+    }
 }
