@@ -71,6 +71,8 @@ public class InventoryTests : GameTest
         Assert.Equal(5, Stats.armor);
         Play("drag BagSlot2 \"Chest Slot\"\ndrag BagSlot2 QuickSlot1");
         Assert.Equal("Health Potion", ItemIn("QuickSlot1").ItemName);
+        Play("drag \"Helmet Slot\" QuickSlot1");
+        Assert.Equal("Iron Helmet", ItemIn("Helmet Slot").ItemName);
         Play("drag \"Helmet Slot\" BagSlot3");
         Assert.Equal(0, Stats.armor);
         Assert.Equal("Iron Helmet", ItemIn("BagSlot3").ItemName);
