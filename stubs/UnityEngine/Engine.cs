@@ -33,7 +33,7 @@ namespace UnityEngine
         public const float FrameTime = 0.02f;
         public static readonly List<GameObject> Roots = new List<GameObject>();
         internal static double time;
-        public static int Frame { get; private set; }
+        internal static int Frame { get; private set; }
         /// <summary>Where log lines go; each is prefixed with the game time.</summary>
         public static Action<string> LogSink = Console.WriteLine;
         static int suspended;
