@@ -1,6 +1,7 @@
 /*
  * Serializable snapshot of a character's level, experience, stats, skill levels, money and class,
- * filled from the live components by its constructor.
+ * filled from the live components by its constructor. The stats are saved without the bonuses of
+ * the equipped items.
  */
 using System;
 using UnityEngine;
@@ -45,6 +46,18 @@ public class PlayerData {
         intelligence = playerStats.intelligence;
         skillLevels = playerStats.skillLevels;
         money = playerStats.money;
+
+        // Equipped items add their bonuses again when they are equipped at load, so they stay out
+        // of the saved stats.
+        foreach (EquipementSlot slot in playerStats.GetComponentInChildren<EquipementPanel>(true).equipementSlots)
+        {
+            if (slot.Item is EquipableItem item)
+            {
+                str -= item.StrengthBonus;
+                dex -= item.DexterityBonus;
+                intelligence -= item.IntelligenceBonus;
+            }
+        }
     }
 
 

@@ -4,7 +4,7 @@
  * spells (N) and inventory (B), with Escape closing stats, spells and inventory. Each panel has a
  * public flag that the toggle methods keep in step with the panel's active state. At startup it
  * briefly activates the inventory and quest log, then after a further delay loads the saved items,
- * writing a save first if none exists.
+ * writing a save first if none exists or a new character is being created.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -54,9 +54,9 @@ public class toggleScript : MonoBehaviour
         yield return new WaitForSeconds(1f); //Wait for Itemsaving manager to pickup the latest saveslot number
 
         InventoryUI.SetActive(true);
-        // When there is no equipment file yet, the current inventory is saved first so the load
-        // that follows has a file to read.
-        if (itemSaveManager.GetComponent<ItemSaveManager>().checkIfFileExists() == false)
+        // When there is no equipment file yet, or a new character is being created, the current
+        // empty inventory is saved first so the load that follows reads no older items.
+        if (itemSaveManager.GetComponent<ItemSaveManager>().checkIfFileExists() == false || PlayerInfo.PI.creatingNew)
         {
             InventoryUI.GetComponent<InventoryManager>().saveItems();
         }

@@ -144,6 +144,29 @@ public class InventoryTests : GameTest
     }
 
     [Fact]
+    public void EquipmentBonusesCountOnceAfterALoad()
+    {
+        NewCharacter(0);
+        PickUp("KnightSword");
+        Play("rclick BagSlot1\nhold D 1.6\nwait 2.5\npress B");
+        Assert.Equal(6, Stats.strength);
+        Play("rclick \"Weapon Slot\"");
+        Assert.Equal(1, Stats.strength);
+    }
+
+    [Fact]
+    public void ANewCharacterOverAFilledSlotStartsWithNoItems()
+    {
+        NewCharacter(0);
+        PickUp("IronHelmet", "HealthPotion");
+        Play("rclick BagSlot1\npress Escape\nclick BackToMainMenu\nwait 0.5");
+        Play("click NewGame\nclick Slot1\nclick PromptYes\nclick \"New Character/Mage\"\nclick StartOffline\nwait 2\npress B");
+        Assert.Null(ItemIn("Helmet Slot"));
+        Assert.Null(ItemIn("BagSlot1"));
+        Assert.Equal(0, Stats.armor);
+    }
+
+    [Fact]
     public void ATeammatesAvatarLeavesTheItemSavesAlone()
     {
         NewCharacter(0, start: "StartOnline");

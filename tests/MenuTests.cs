@@ -61,6 +61,17 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void DecliningTheOverwriteThenPlayingContinuesTheSave()
+    {
+        NewCharacter(1);
+        Stats.strength = 7;
+        BackToMenu();
+        Play("click NewGame\nclick Slot1\nclick PromptNo\nclick PlayOffline\nclick Slot1\nwait 1.5");
+        Assert.Equal("Multiplayer", SceneManager.GetActiveScene().name);
+        Assert.Equal(7, Stats.strength);
+    }
+
+    [Fact]
     public void DeletingASaveEmptiesItsSlot()
     {
         NewCharacter(0, slot: 3);
