@@ -1,6 +1,6 @@
 /*
  * The quest log ("Questlog"): holds the accepted quests and shows each with its description and the
- * progress of its objectives, marking a complete one. MyInstance points at the log that woke last.
+ * progress of its objectives, marking a complete one. MyInstance points at the local player's log.
  * Picked-up items are handed to every collect objective by name.
  */
 using System.Collections.Generic;
@@ -19,7 +19,8 @@ public class QuestLog : MonoBehaviour
 
     void Awake()
     {
-        MyInstance = this;
+        if (GetComponentInParent<Photon.Pun.PhotonView>().IsMine)
+            MyInstance = this;
     }
 
     public void AcceptQuest(Quest quest)

@@ -26,6 +26,16 @@ public class QuestTests : GameTest
         Assert.Equal(1, Count("Quest complete: Herbalist"));
     }
 
+    [Fact]
+    public void WithATeammateInTheRoomTheLocalPickupsCount()
+    {
+        NewCharacter(0);
+        Play("join Bob 6 6\nwait 0.5");
+        PickUp("Herb", "Herb");
+        Assert.Equal(2, Quest.MyCollectObjectives[0].MyCurrentAmount);
+        Assert.Equal(1, Count("Quest complete: Herbalist"));
+    }
+
     static Quest Quest => ((Quest[])typeof(QuestGiver).GetField("quests", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
         .GetValue(Find("QuestGiver").GetComponent<QuestGiver>()))[0];
 }

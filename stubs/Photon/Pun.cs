@@ -1,7 +1,8 @@
 // Stand-in for Photon PUN and Photon Realtime: the Photon cloud and client can't be had here, so
 // this is one local client and an in-process stand-in of the server's rooms. Callbacks are queued
-// and dispatched to active MonoBehaviourPunCallbacks at the start of the next frame. The host can
-// let a remote player join the room. Written from the project's callers.
+// and dispatched to active MonoBehaviourPunCallbacks at the start of the next frame, and the views
+// this client controls write their observed streams ten times a second. The host can let a remote
+// player join the room. Written from the project's callers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -120,6 +121,8 @@ namespace Photon.Pun
         static readonly Queue<Action<MonoBehaviourPunCallbacks>> callbacks = new Queue<Action<MonoBehaviourPunCallbacks>>();
         static bool offline;
         static int nextActor;
+        /// <summary>Stream writes a second.</summary>
+        const int SerializationRate = 10;
 
         public static bool AutomaticallySyncScene;
         public static bool IsConnected { get; private set; }
@@ -141,7 +144,11 @@ namespace Photon.Pun
 
         static void Callback(Action<MonoBehaviourPunCallbacks> call) => callbacks.Enqueue(call);
 
-        /// <summary>Dispatches queued callbacks; the frame loop calls it at the start of each frame.</summary>
+        /// <summary>
+        /// Dispatches queued callbacks, then, at the send rate, has the observed components of the
+        /// views this client controls write their stream; the frame loop calls it at the start of
+        /// each frame. There is no other client to read the streams.
+        /// </summary>
         public static void Service()
         {
             while (callbacks.Count > 0)
@@ -152,6 +159,12 @@ namespace Photon.Pun
                     try { call(target); }
                     catch (Exception ex) { Engine.Log("Exception: " + ex); }
                 }
+            }
+            if (CurrentRoom == null || Engine.Frame % (int)Math.Round(1 / (Engine.FrameTime * SerializationRate)) != 0) return;
+            foreach (var observed in Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<PhotonView>()?.IsMine == true).SelectMany(g => g.GetComponents<IPunObservable>()).ToList())
+            {
+                try { observed.OnPhotonSerializeView(new PhotonStream(true, null), new PhotonMessageInfo { Sender = LocalPlayer }); }
+                catch (Exception ex) { Engine.Log("Exception: " + ex); }
             }
         }
 
