@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class AngryMage : MonoBehaviour
 {
-    readonly UnityEngine.Random _random = new UnityEngine.Random();
+    readonly System.Random _random = new System.Random();
 
     public string nametag = "Monster";
 
@@ -52,7 +52,8 @@ public class AngryMage : MonoBehaviour
     {
         if (PhotonNetwork.IsMasterClient) GetComponent<PhotonTransformView>().m_UseLocal = true;
         PV = GetComponent<PhotonView>();
-        startingPosition = transform;
+        startingPosition = new GameObject(name + " start").transform;
+        startingPosition.position = transform.position;
         seeker = GetComponent<Seeker>();
         body = GetComponent<Rigidbody2D>();
         timeBtwShoots = startTimeBtwShoots;
@@ -75,6 +76,7 @@ public class AngryMage : MonoBehaviour
        if (!isDead.IsDead)
         {
             targets = GameObject.FindGameObjectsWithTag("Player");
+            if (targets.Length == 0) return;
             for (int i = 0; i < targets.Length; i++)
             {
                 targetsTransform[i] = targets[i].GetComponent<Transform>();
@@ -149,7 +151,7 @@ public class AngryMage : MonoBehaviour
                 if (Vector3.Distance(transform.position, shotingTarget.position) < attackRange)
                 {
                     walkingTarget = body.transform;
-                    if (!attack)
+                    if (!attack && PhotonNetwork.IsMasterClient)
                     {
                         attack = true;
                         StartCoroutine(StartAtacking(1));    

@@ -5,7 +5,7 @@ using Random = UnityEngine.Random;
 
 public class Enemy : MonoBehaviour
 {
-    readonly Random _random = new Random();
+    readonly System.Random _random = new System.Random();
 
     public string nametag = "Monster";
 
@@ -64,6 +64,7 @@ public class Enemy : MonoBehaviour
     void FixedUpdate()
     {
 
+        if (GameObject.FindGameObjectWithTag("Player") == null) return;
         target = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
        
         if (path == null)

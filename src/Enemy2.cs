@@ -4,7 +4,7 @@ using Random = UnityEngine.Random;
 
 public class Enemy2 : MonoBehaviour
 {
-    readonly Random _random = new Random();
+    readonly System.Random _random = new System.Random();
 
     public string nametag = "Monster";
 
@@ -41,6 +41,7 @@ public class Enemy2 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (GameObject.FindGameObjectWithTag("Player") == null) return;
         if (patrol) Patrol();
         if (chase) Chase();
         if (attack) Attack();
@@ -54,7 +55,7 @@ public class Enemy2 : MonoBehaviour
             patrol = false;
         }
 
-        if (Vector3.Distance(transform.position, target.position) < attackRange )
+        if (Vector3.Distance(transform.position, target.position) < attackRange && !attack)
         {
             waitTime = 0;
             attack = true;
@@ -110,10 +111,13 @@ public class Enemy2 : MonoBehaviour
 
     public void Attack()
     {
-        GameObject arrow = Instantiate(arrowPrefab, transform.position, Quaternion.identity);
-        Rigidbody2D rb = arrow.GetComponent<Rigidbody2D>();
-        rb.transform.LookAt(target);
-        rb.AddForce(transform.up * arrowForce, ForceMode2D.Impulse);
+        if (waitTime == 0)
+        {
+            GameObject arrow = Instantiate(arrowPrefab, transform.position, Quaternion.identity);
+            Rigidbody2D rb = arrow.GetComponent<Rigidbody2D>();
+            rb.transform.LookAt(target);
+            rb.AddForce(((Vector2)(target.position - transform.position)).normalized * arrowForce, ForceMode2D.Impulse);
+        }
 
         waitTime++;
         if (waitTime > 20)

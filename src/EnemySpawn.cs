@@ -25,7 +25,8 @@ public class EnemySpawn : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        StartCoroutine(Balance());
+        // Room objects are the master client's to create.
+        if (PhotonNetwork.IsMasterClient) StartCoroutine(Balance());
     }
 
 

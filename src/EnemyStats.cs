@@ -115,10 +115,11 @@ public class EnemyStats : MonoBehaviour, IPunObservable
             // Integer Range gives 0 to 99, and the roll passes when it is at most the chance, so a
             // chance of 25 passes on rolls 0 to 25.
             int roll = UnityEngine.Random.Range(0, 100);
-            if (roll <= dropChance[i])
+            if (roll <= dropChance[i] && PhotonNetwork.IsMasterClient)
             {
                 var name = dropItem[i].name;
-                // Drops are spawned by prefab name from the Items resources folder.
+                // Drops are spawned by prefab name from the Items resources folder, by the master
+                // client alone, since every client's trigger calls Die.
                 var item = PhotonNetwork.Instantiate(Path.Combine("Items", name), gameObject.transform.position, gameObject.transform.rotation);
             }
         }

@@ -8,7 +8,7 @@ using System.IO;
 
 public class Slime : MonoBehaviour
 {
-    readonly Random _random = new Random();
+    readonly System.Random _random = new System.Random();
     public string nametag = "Monster";
     private PhotonView PV;
     public GameObject arrowPrefab;
@@ -61,7 +61,8 @@ public class Slime : MonoBehaviour
             GetComponent<PhotonTransformView>().m_UseLocal = true;
         }
         PV = GetComponent<PhotonView>();
-        startingPosition = transform;
+        startingPosition = new GameObject(name + " start").transform;
+        startingPosition.position = transform.position;
 
 
         seeker = GetComponent<Seeker>();
@@ -84,6 +85,7 @@ public class Slime : MonoBehaviour
         if (!isDead.IsDead)
         {
             targets = GameObject.FindGameObjectsWithTag("Player");
+            if (targets.Length == 0) return;
 
             for (int i = 0; i < targets.Length; i++)
             {
@@ -147,7 +149,7 @@ public class Slime : MonoBehaviour
 
             if (Vector3.Distance(transform.position, shotingTarget.position) < attackRange)
             { walkingTarget = body.transform; 
-                if (attack != true)
+                if (attack != true && PhotonNetwork.IsMasterClient)
                 {
                     attack = true;
                     StartCoroutine(StartAtacking(1f));

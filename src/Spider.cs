@@ -7,7 +7,7 @@ using Photon.Realtime;
 using System.IO;
 public class Spider : MonoBehaviour
 {
-    readonly Random _random = new Random();
+    readonly System.Random _random = new System.Random();
     public string nametag = "Monster";
     private PhotonView PV;
     public GameObject arrowPrefab;
@@ -60,7 +60,8 @@ public class Spider : MonoBehaviour
             GetComponent<PhotonTransformView>().m_UseLocal = true;
         }
         PV = GetComponent<PhotonView>();
-        startingPosition = transform;
+        startingPosition = new GameObject(name + " start").transform;
+        startingPosition.position = transform.position;
 
 
         seeker = GetComponent<Seeker>();
@@ -83,6 +84,7 @@ public class Spider : MonoBehaviour
         if (isDead.IsDead == false)
         {
             targets = GameObject.FindGameObjectsWithTag("Player");
+            if (targets.Length == 0) return;
 
             for (int i = 0; i < targets.Length; i++)
             {
@@ -167,7 +169,7 @@ public class Spider : MonoBehaviour
 
             if (Vector3.Distance(transform.position, shotingTarget.position) < attackRange)
             { walkingTarget = body.transform; 
-                if (attack != true)
+                if (attack != true && PhotonNetwork.IsMasterClient)
                 {
                     attack = true;
                     animator.SetBool("Attacking", true);

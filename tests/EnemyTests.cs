@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -26,11 +27,11 @@ public class EnemyTests : GameTest
     float Distance(string name) => Vector3.Distance(Find(name).transform.position, Avatar.transform.position);
 
     [Theory]
-    [InlineData("Skeleton(Clone)", "AttackSmoke(Clone)")]
-    [InlineData("Slime(Clone)", "SlimeBall(Clone)")]
-    [InlineData("AngryMage(Clone)", "EnemyArrow(Clone)")]
-    [InlineData("Spider", "AttackSmoke(Clone)")]
-    public void EnemiesChaseTheNearestPlayerAndAttackInRange(string enemy, string weapon)
+    [InlineData("Skeleton(Clone)", "AttackSmoke(Clone)", 10, 5)]
+    [InlineData("Slime(Clone)", "SlimeBall(Clone)", 10, 5)]
+    [InlineData("AngryMage(Clone)", "EnemyArrow(Clone)", 10, 5)]
+    [InlineData("Spider", "AttackSmoke(Clone)", -10, 8)]
+    public void EnemiesChaseTheNearestPlayerAndAttackInRangeThenGoHome(string enemy, string weapon, float homeX, float homeY)
     {
         InMap1();
         foreach (string other in new[] { "Skeleton(Clone)", "Slime(Clone)", "AngryMage(Clone)", "Spider" })
@@ -41,6 +42,19 @@ public class EnemyTests : GameTest
         Play("wait 0.5");
         Assert.True(Distance(enemy) < start);
         Assert.True(Find("Blood").GetComponent<ParticleSystem>().playCount > 0);
+        Avatar.transform.position = new Vector3(40, 40, 0);
+        Play("wait 10");
+        Assert.True(Vector3.Distance(Find(enemy).transform.position, new Vector3(homeX, homeY, 0)) < 0.5f);
+    }
+
+    [Fact]
+    public void EnemiesWaitWhenNoPlayerIsLeft()
+    {
+        InMap1();
+        int exceptions = Count("Exception");
+        Object.Destroy(Avatar);
+        Play("wait 1");
+        Assert.Equal(exceptions, Count("Exception"));
     }
 
     [Fact]
@@ -59,6 +73,16 @@ public class EnemyTests : GameTest
         Avatar.transform.position = new Vector3(-8, -6, 0);
         Assert.True(Seen("EnemyBullet(Clone)", 10));
         Assert.True(Distance("Enemy2") < 4);
+        // one aimed shot an attack, not one a frame
+        Vector3 aim = Avatar.transform.position - Find("Enemy2").transform.position;
+        Assert.True(Vector3.Dot(Get<Rigidbody2D>("EnemyBullet(Clone)").velocity, aim) > 0);
+        var bullets = new System.Collections.Generic.HashSet<GameObject>();
+        for (int i = 0; i < 50; i++)
+        {
+            Play("wait 0.02");
+            bullets.UnionWith(Engine.Roots.Where(g => g.name == "EnemyBullet(Clone)"));
+        }
+        Assert.InRange(bullets.Count, 1, 5);
     }
 
     [Fact]
