@@ -27,7 +27,7 @@ public class ArcherAttack : MonoBehaviour
             animatorWeapon = GetComponentsInChildren<Animator>(true).FirstOrDefault(x => x.gameObject.transform.parent != transform.parent);
         }
 
-        playerStats = GameObject.Find("PlayerAvatar(Clone)").GetComponent<PlayerStats>();
+        playerStats = GetComponentInParent<PlayerStats>();
     }
 
     // Update is called once per frame

@@ -77,7 +77,8 @@ public class AvatarAbilities : MonoBehaviour
 
     void Update()
     {
-        if (!PV.IsMine)
+        // playerStats is set once Start's half-second wait is over
+        if (!PV.IsMine || playerStats == null)
             return;
 
         for (int i = 0; i < 4; i++)
@@ -110,7 +111,7 @@ public class AvatarAbilities : MonoBehaviour
                         {
                             if (abilityReady[id] == true && playerStats.skillLevels[0] > 0)
                             {
-                                if ((playerStats.currentMana - 10) > 0)
+                                if ((playerStats.currentMana - 10) >= 0)
                                 {
                                     ChangeMana(-10);
                                     this.Bash();
@@ -126,7 +127,7 @@ public class AvatarAbilities : MonoBehaviour
 
                             if (abilityReady[id] == true && playerStats.skillLevels[1] > 0)
                             {
-                                if ((playerStats.currentMana - 10) > 0)
+                                if ((playerStats.currentMana - 10) >= 0)
                                 {
                                     ChangeMana(-10);
                                     this.HeavyBlow();
@@ -143,7 +144,7 @@ public class AvatarAbilities : MonoBehaviour
 
                             if (abilityReady[id] == true && playerStats.skillLevels[2] > 0)
                             {
-                                if ((playerStats.currentMana - 10) > 0)
+                                if ((playerStats.currentMana - 10) >= 0)
                                 {
                                     ChangeMana(-10);
                                     this.Prayer();
@@ -160,7 +161,7 @@ public class AvatarAbilities : MonoBehaviour
 
                             if (abilityReady[id] == true && playerStats.skillLevels[3] > 0)
                             {
-                                if ((playerStats.currentMana - 20) > 0)
+                                if ((playerStats.currentMana - 20) >= 0)
                                 {
                                     ChangeMana(-20);
                                     this.DimensionalSwing();
@@ -180,7 +181,7 @@ public class AvatarAbilities : MonoBehaviour
                         {
                             if (abilityReady[id] == true && playerStats.skillLevels[0] > 0)
                             {
-                                if ((playerStats.currentMana - 5) > 0)
+                                if ((playerStats.currentMana - 5) >= 0)
                                 {
                                     ChangeMana(-5);
                                     this.MagicArrow();
@@ -196,7 +197,7 @@ public class AvatarAbilities : MonoBehaviour
 
                             if (abilityReady[id] == true && playerStats.skillLevels[1] > 0)
                             {
-                                if ((playerStats.currentMana - 10) > 0)
+                                if ((playerStats.currentMana - 10) >= 0)
                                 {
                                     ChangeMana(-10);
                                     this.ArrowRain();
@@ -214,7 +215,7 @@ public class AvatarAbilities : MonoBehaviour
 
                             if (abilityReady[id] == true && playerStats.skillLevels[2] > 0)
                             {
-                                if ((playerStats.currentMana - 10) > 0)
+                                if ((playerStats.currentMana - 10) >= 0)
                                 {
                                     ChangeMana(-10);
                                     this.WindsGrace();
@@ -229,7 +230,7 @@ public class AvatarAbilities : MonoBehaviour
                         {
                             if (abilityReady[id] == true && playerStats.skillLevels[3] > 0)
                             {
-                                if ((playerStats.currentMana - 20) > 0)
+                                if ((playerStats.currentMana - 20) >= 0)
                                 {
                                     ChangeMana(-20);
                                     this.Multishot();
@@ -249,7 +250,7 @@ public class AvatarAbilities : MonoBehaviour
                         {
                             if (abilityReady[id] == true && playerStats.skillLevels[0] > 0)
                             {
-                                if ((playerStats.currentMana - 10) > 0)
+                                if ((playerStats.currentMana - 10) >= 0)
                                 {
                                     ChangeMana(-10);
                                     this.Fireball();
@@ -265,7 +266,7 @@ public class AvatarAbilities : MonoBehaviour
 
                             if (abilityReady[id] == true && playerStats.skillLevels[1] > 0)
                             {
-                                if ((playerStats.currentMana - 15) > 0)
+                                if ((playerStats.currentMana - 15) >= 0)
                                 {
                                     ChangeMana(-15);
                                     this.CircleOfAid();
@@ -283,7 +284,7 @@ public class AvatarAbilities : MonoBehaviour
 
                             if (abilityReady[id] == true && playerStats.skillLevels[2] > 0)
                             {
-                                if ((playerStats.currentMana - 10) > 0)
+                                if ((playerStats.currentMana - 10) >= 0)
                                 {
                                     ChangeMana(-10);
                                     this.EverythingWillFreeze();
@@ -298,7 +299,7 @@ public class AvatarAbilities : MonoBehaviour
                         {
                             if (abilityReady[id] == true && playerStats.skillLevels[3] > 0)
                             {
-                                if ((playerStats.currentMana - 20) > 0)
+                                if ((playerStats.currentMana - 20) >= 0)
                                 {
                                     ChangeMana(-20);
                                     this.BlackHole();

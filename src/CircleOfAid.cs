@@ -24,6 +24,8 @@ public class CircleOfAid : MonoBehaviour
             Damage();
         }
 
+        // the last tick's particles are removed by this object's coroutines
+        yield return new WaitForSeconds(1f);
         PhotonNetwork.Destroy(this.gameObject);
     }
 

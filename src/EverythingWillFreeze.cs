@@ -13,9 +13,9 @@ public class EverythingWillFreeze : MonoBehaviour
 
     IEnumerator TickEvery(float timer, float tickTime)
     {
-        FreezeEnemies();
         for (int i = 0; i < timer; i++)
         {
+            FreezeEnemies();
             yield return new WaitForSeconds(tickTime);
         }
     }

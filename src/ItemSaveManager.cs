@@ -26,10 +26,10 @@ public class ItemSaveManager : MonoBehaviour
     private string EquipementFileName = "Equipement";
 
     // Use this for initialization
-    void Start()
+    IEnumerator Start()
     {
         // Each pass asks MenuController to resync and then fetches PlayerInfo again; the loop runs
-        // inside Start and ends only once updatedInfo is true.
+        // inside Start, a frame apart, and ends only once updatedInfo is true.
         do
         {
             try
@@ -42,6 +42,7 @@ public class ItemSaveManager : MonoBehaviour
                 Debug.LogError("Error synchronising playerInfo");
             }
             playerInfo = GameObject.Find("PlayerInfo").GetComponent<PlayerInfo>();
+            if (!playerInfo.updatedInfo) yield return null;
         } while (!playerInfo.updatedInfo);
         // For slot 2 the names become Inventory2 and Equipement2, so the files are read as
         // Player.Inventory2 and Player.Equipement2.

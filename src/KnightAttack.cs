@@ -28,7 +28,7 @@ public class KnightAttack : MonoBehaviour
             playerMovement = GetComponentInParent<PlayerMovement>(); 
         }
 
-        playerStats = GameObject.Find("PlayerAvatar(Clone)").GetComponent<PlayerStats>();
+        playerStats = GetComponentInParent<PlayerStats>();
     }
 
     // Update is called once per frame

@@ -35,7 +35,7 @@ public class MageAttack : MonoBehaviour
         ballNames[1] = ball2.name;
         ballNames[2] = ball3.name;
         ballNames[3] = ball4.name;
-        playerStats = GameObject.Find("PlayerAvatar(Clone)").GetComponent<PlayerStats>();
+        playerStats = GetComponentInParent<PlayerStats>();
         
         if (PV.IsMine)
         {

@@ -26,7 +26,7 @@ public class MouseTracking : MonoBehaviourPun
 	void Update()
 	{
 		cam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
-		player = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+		player = GetComponentInParent<PlayerStats>().transform;
 
 		mousePos = cam.ScreenToWorldPoint(Input.mousePosition);
 	}

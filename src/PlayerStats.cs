@@ -65,6 +65,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
     /// Prevents a second checkToRevive from starting while one is running.
     /// </summary>
     bool beingRessed = false;
+    Coroutine respawnTimer;
 
 
     Player[] photonPlayers;
@@ -96,7 +97,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
     }
 
     // Start is called before the first frame update
-    void Start ()
+    IEnumerator Start ()
     {
         StartCoroutine(setAnimator());
         StartCoroutine(StatusRegen(5f));
@@ -104,7 +105,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
 
         PV = GetComponent<PhotonView>();
 
-        // Retries until the PlayerInfo object reports updatedInfo. Each pass first asks
+        // Retries once a frame until the PlayerInfo object reports updatedInfo. Each pass first asks
         // MenuController to sync, and logs an error rather than throwing if that fails.
         while (true)
         {
@@ -123,6 +124,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
             {
                 break;
             }
+            yield return null;
         }
 
         // Load uses usedSlot, while Save reads playerInfo.currentSlot on every call.
@@ -133,7 +135,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
         {
                 Save();
         }
-        else
+        else if (PV.IsMine)
         {
                 Load();
         }
@@ -322,7 +324,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
 
         // Starts the teammate check and the 30-second respawn timer together.
         StartCoroutine(reviveByTeammateCorutine());
-        StartCoroutine(reviveCorutine());
+        respawnTimer = StartCoroutine(reviveCorutine());
     }
 
     private IEnumerator reviveByTeammateCorutine()
@@ -381,6 +383,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
 
     private void RespawnByTeammate()
     {
+        StopCoroutine(respawnTimer);
         IsDead = false;
         animator.SetBool("death", false);
         this.transform.position = this.transform.position;

@@ -1,6 +1,5 @@
 /*
- * On Start, copies the object's own position onto itself and passes its own transform to
- * SetParent.
+ * On Start, moves the object onto its parent's position and keeps it under that parent.
  */
 using UnityEngine;
 
@@ -8,7 +7,7 @@ public class SetSameTransformAsParent : MonoBehaviour
 {
     void Start()
     {
-        gameObject.transform.position = transform.position;
-        gameObject.transform.SetParent(transform);
+        gameObject.transform.position = transform.parent.position;
+        gameObject.transform.SetParent(transform.parent);
     }
 }

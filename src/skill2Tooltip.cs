@@ -8,7 +8,7 @@ public class skill2Tooltip : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     
     public void OnPointerEnter(PointerEventData eventData)
     {
-        AvatarSetup avatarSetup = GameObject.Find("PlayerAvatar(Clone)").GetComponent<AvatarSetup>();
+        AvatarSetup avatarSetup = GetComponentInParent<AvatarSetup>();
         if (avatarSetup.characterValue == 0)
         {
             skillTooltip.skillName.text = "Heavy Blow";

@@ -8,7 +8,7 @@ public class skill3Tooltip : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     
     public void OnPointerEnter(PointerEventData eventData)
     {
-        AvatarSetup avatarSetup = GameObject.Find("PlayerAvatar(Clone)").GetComponent<AvatarSetup>();
+        AvatarSetup avatarSetup = GetComponentInParent<AvatarSetup>();
         
         
         

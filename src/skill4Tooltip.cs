@@ -9,7 +9,7 @@ public class skill4Tooltip : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     
     public void OnPointerEnter(PointerEventData eventData)
     {
-        AvatarSetup avatarSetup = GameObject.Find("PlayerAvatar(Clone)").GetComponent<AvatarSetup>();
+        AvatarSetup avatarSetup = GetComponentInParent<AvatarSetup>();
        
         
         

@@ -100,6 +100,13 @@ public class ChatAndUtilityTests : GameTest
     }
 
     [Fact]
+    public void TheTorchStandsOnItsCampfire()
+    {
+        NewCharacter(0);
+        Assert.Equal(Find("Campfire").transform.position, Find("Campfire/Torch").transform.position);
+    }
+
+    [Fact]
     public void PlayerAttackSpawnsItsWeaponAndShootsOnFire1()
     {
         NewCharacter(2);

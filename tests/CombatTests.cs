@@ -1,4 +1,5 @@
 using System.Linq;
+using Photon.Pun;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -112,6 +113,19 @@ public class CombatTests : GameTest
         Assert.False(Stats.IsDead);
         Assert.Equal(50, Stats.currentHealth);
         Assert.Equal(1f, Avatar.transform.position.x, 1);
+        Play("wait 30"); // the timed respawn no longer comes
+        Assert.Equal(1f, Avatar.transform.position.x, 1);
+    }
+
+    [Fact]
+    public void ATeammatesAvatarKeepsItsOwnStats()
+    {
+        NewCharacter(0, start: "StartOnline");
+        Stats.maxHealth = 150;
+        Stats.Save();
+        Play("hold D 1.6\nwait 3\njoin Bob 5 5\nwait 0.5");
+        Assert.Equal(150, Stats.maxHealth);
+        Assert.Equal(100, GameObject.FindGameObjectsWithTag("Player").Single(g => !g.GetComponent<PhotonView>().IsMine).GetComponent<PlayerStats>().maxHealth);
     }
 
     [Fact]

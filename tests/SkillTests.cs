@@ -14,6 +14,13 @@ public class SkillTests : GameTest
 
     EnemyStats Dummy => Get<EnemyStats>("Dummy");
 
+    [Fact]
+    public void SkillKeysWaitUntilTheAvatarIsReady()
+    {
+        Play("click NewGame\nclick Slot1\nclick \"New Character/Knight\"\nclick StartOffline\nwait 0.2\npress Alpha1\nwait 0.5");
+        Assert.False(Logged("AvatarAbilities.Update"));
+    }
+
     [Theory]
     [InlineData(0, 0, 10, 3)] [InlineData(0, 1, 10, 5)] [InlineData(0, 2, 10, 5)] [InlineData(0, 3, 20, 5)]
     [InlineData(1, 0, 5, 2)] [InlineData(1, 1, 10, 4)] [InlineData(1, 2, 10, 5)] [InlineData(1, 3, 20, 3)]
@@ -163,7 +170,10 @@ public class SkillTests : GameTest
     public void EverythingWillFreezeStopsNearbyEnemies()
     {
         Ready(2, 2);
-        Play("hold D 0.3\npress Alpha3\nwait 0.4");
+        Find("Dummy").transform.position = new Vector3(3, 10, 0);
+        Play("hold D 0.3\npress Alpha3\nwait 0.1");
+        Find("Dummy").transform.position = new Vector3(3, 0, 0); // walks in after the cast
+        Play("wait 0.4");
         Assert.Equal(RigidbodyType2D.Static, Find("Dummy").GetComponent<Rigidbody2D>().bodyType);
         Assert.True(Find("EverythingWillFreeze(Clone)").GetComponent<Animator>().GetBool("Frozen"));
         Play("wait 2");

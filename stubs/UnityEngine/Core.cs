@@ -174,6 +174,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+        public void StopCoroutine(Coroutine routine) => routine.done = true;
         public void InvokeRepeating(string methodName, float time, float repeatRate) => StartCoroutine(Engine.Repeat(this, methodName, time, repeatRate));
         public static void print(object message) => Debug.Log(message);
     }
