@@ -70,8 +70,8 @@ public class InventoryManager : MonoBehaviour
         // on the next frame.
         cash = myPlayerStats.money;
         money.text = cash.ToString();
-        // When no object named Shop exists, Find returns null and GetComponent throws. The empty
-        // catch absorbs that, and active keeps its previous value.
+        // When no object named Shop exists, Find returns null and GetComponent throws. The catch
+        // absorbs that and clears active.
         try
         {
             shop = GameObject.Find("Shop").GetComponent<Shop>();
@@ -86,6 +86,7 @@ public class InventoryManager : MonoBehaviour
         }
         catch
         {
+            active = false;
         }
         // GetKey stays true on every frame the key is held, so holding J or K repeats the load or
         // save each frame. Equipment is handled before the bag in both cases.
@@ -162,16 +163,16 @@ public class InventoryManager : MonoBehaviour
 
 
     /// <summary>
-    /// Left click sells. Equipable and usable items go to the matching Sell overload; other item
-    /// types and empty slots do nothing.
+    /// Left click sells while a shop is there. Equipable and usable items go to the matching Sell
+    /// overload; other item types and empty slots do nothing.
     /// </summary>
     public void InventoryLeftClick(ItemSlot itemSlot)
     {
-        if (itemSlot.Item is EquipableItem)
+        if (itemSlot.Item is EquipableItem && active)
         {
             Sell((EquipableItem)itemSlot.Item);
         }
-        else if (itemSlot.Item is UsableItem)
+        else if (itemSlot.Item is UsableItem && active)
         {
             Sell((UsableItem)itemSlot.Item);
         }
@@ -341,7 +342,7 @@ public class InventoryManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The item's Destroy runs before the slot is cleared. The network prefab is named from the
+    /// An equipped item's bonuses come off, then the item's Destroy runs before the slot is cleared. The network prefab is named from the
     /// slot Image's sprite plus " prefab" under an Items path, so a sprite named Potion spawns
     /// "Potion prefab". PhotonNetwork.Instantiate loads it from Resources and creates it for every
     /// client at the position two parents above this object.
@@ -350,6 +351,7 @@ public class InventoryManager : MonoBehaviour
     {
         if (draggedSlot == null) return;
 
+        if (draggedSlot is EquipementSlot) ((EquipableItem)draggedSlot.Item).Unequip();
         draggedSlot.Item.Destroy();
 
         string prefabName = draggedSlot.gameObject.GetComponent<Image>().sprite.name + " prefab";

@@ -1,7 +1,8 @@
 /*
- * Lets a player pick up an item lying in the world. Entering the trigger marks the item in range
- * and finds the bag panel. Pressing E then adds a copy of the item, counts it for the quest log's
- * collect objectives, and a buffered RPC destroys the pickup on every client.
+ * Lets a player pick up an item lying in the world. The local player's avatar entering the
+ * trigger marks the item in range and finds the bag panel. Pressing E then adds a copy of the item,
+ * counts it for the quest log's collect objectives, and a buffered RPC destroys the pickup on every
+ * client.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,12 +52,14 @@ public class ItemPickup : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
+        if (collision.gameObject.tag != "Player" || !collision.gameObject.GetComponent<PhotonView>().IsMine) return;
         isInRange = true;
         inventory = GameObject.Find("InventoryPanel").GetComponent<Inventory>();
     }
 
     private void OnTriggerExit2D(Collider2D collision)
     {
+        if (collision.gameObject.tag != "Player" || !collision.gameObject.GetComponent<PhotonView>().IsMine) return;
         isInRange = false;
     }
 }

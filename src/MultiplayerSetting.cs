@@ -1,6 +1,6 @@
 /*
- * Keeps one shared instance of the lobby and scene settings in a static field and destroys any
- * later copy of this object.
+ * Keeps one shared instance of the lobby and scene settings in a static field, kept across scene
+ * loads, and destroys any later copy of this object.
  */
 using UnityEngine;
 
@@ -21,6 +21,7 @@ public class MultiplayerSetting : MonoBehaviour
         if (MultiplayerSetting.multiplayerSetting == null)
         {
             MultiplayerSetting.multiplayerSetting = this;
+            DontDestroyOnLoad(this.gameObject);
         }
         else
         {
@@ -28,8 +29,6 @@ public class MultiplayerSetting : MonoBehaviour
             {
                 Destroy(this.gameObject);
             }
-
-            DontDestroyOnLoad(this.gameObject);
         }
     }
 }

@@ -35,7 +35,7 @@ public class Portal : MonoBehaviour
 
     private void CheckForPlayersInPortal()
     {
-        Collider2D[] hitColliders = Physics2D.OverlapCircleAll(gameObject.transform.localPosition,radius);
+        Collider2D[] hitColliders = Physics2D.OverlapCircleAll(gameObject.transform.position,radius);
         int playerCount = 0;
         foreach (var hitCollider in hitColliders)
         {

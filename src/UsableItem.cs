@@ -23,13 +23,13 @@ public class UsableItem : Item
 
 
     /// <summary>
-    /// Stats come from the object named PlayerAvatar(Clone), not from invManager. Amounts are
+    /// Stats come from the player that holds invManager. Amounts are
     /// scaled by the maximum and truncated: 0.25 with maxHealth 150 gives 37.5, which is applied as
     /// 37.
     /// </summary>
     public void Use(InventoryManager invManager)
     {
-        PlayerStats stats = GameObject.Find("PlayerAvatar(Clone)").GetComponent<PlayerStats>();
+        PlayerStats stats = invManager.GetComponentInParent<PlayerStats>();
         stats.ChangeHealth((int)(HealthAmount * stats.maxHealth));
         stats.ChangeMana((int)(ManaAmount * stats.maxMana));
     }

@@ -37,14 +37,14 @@ public class toggleScript : MonoBehaviour
         isPauseOn = GameObject.Find("MenuCanvas").GetComponent<PauseMenu>();
 
         // The inventory and quest log stay active for 0.2 seconds so their components can
-        // initialise before they are hidden.
+        // initialise before they are hidden, unless a hotkey opened them meanwhile.
         InventoryUI.SetActive(true);
         questLog.SetActive(true);
 
         yield return new WaitForSeconds(0.2f);
 
-        questLog.SetActive(false);
-        InventoryUI.SetActive(false);
+        questLog.SetActive(isQuestLogEnabled);
+        InventoryUI.SetActive(IsInventoryEnabled);
 
         StartCoroutine(loadItems());
     }
@@ -62,17 +62,18 @@ public class toggleScript : MonoBehaviour
         }
 
         InventoryUI.GetComponent<InventoryManager>().loadItems();
-        InventoryUI.SetActive(false);
+        InventoryUI.SetActive(IsInventoryEnabled);
     }
 
     // Update is called once per frame
     void Update()
     {
 
-        // The pause branch deactivates the panels but leaves their flags unchanged, so a flag can
-        // read true while its panel is hidden; panels are not reopened when the menu closes.
+        // The pause branch deactivates the panels and clears their flags; panels are not reopened
+        // when the menu closes.
         if (isPauseOn.inGameMenuIsOn)
         {
+            isQuestLogEnabled = AreStatsEnabled = AreSpellsEnabled = IsInventoryEnabled = false;
             questLog.SetActive(false);
             dropItemArea.SetActive(false);
             statsPanel.SetActive(false);

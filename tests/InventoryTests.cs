@@ -22,8 +22,10 @@ public class InventoryTests : GameTest
     [Fact]
     public void EPicksUpAnItemInRange()
     {
-        NewCharacter(0);
-        Play("press B\nhold A 0.4\npress E\nwait 0.1");
+        NewCharacter(0, start: "StartOnline");
+        Play("press B\njoin Bob -2 0\npress E\nwait 0.1"); // a teammate on it is not this player in range
+        Assert.Null(ItemIn("BagSlot1"));
+        Play("hold A 0.4\npress E\nwait 0.1");
         Assert.Equal("Health Potion", ItemIn("BagSlot1").ItemName);
         Assert.Equal("HealthPotion", Get<Image>("BagSlot1").sprite.name);
         Assert.Null(Find("HealthPotion"));
@@ -91,6 +93,10 @@ public class InventoryTests : GameTest
         Assert.Null(ItemIn("BagSlot1"));
         GameObject dropped = Find("HealthPotion prefab(Clone)");
         Assert.Equal(Avatar.transform.position, dropped.transform.position);
+        PickUp("IronHelmet");
+        Play("rclick BagSlot1\ndrag \"Helmet Slot\" DropItemArea");
+        Assert.Null(ItemIn("Helmet Slot"));
+        Assert.Equal(0, Stats.armor);
     }
 
     [Fact]
@@ -124,6 +130,9 @@ public class InventoryTests : GameTest
         Assert.Equal(5, Stats.money);
         Assert.Equal("Health Potion", ItemIn("BagSlot1").ItemName);
         Assert.Null(ItemIn("ShopSlot2"));
+        Play("press B\nhold D 1.6\nwait 3\npress B\nclick BagSlot1"); // no shop in Map1
+        Assert.Equal("Health Potion", ItemIn("BagSlot1").ItemName);
+        Assert.False(Logged("at InventoryManager."));
     }
 
     [Fact]
