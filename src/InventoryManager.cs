@@ -344,8 +344,9 @@ public class InventoryManager : MonoBehaviour
     /// <summary>
     /// An equipped item's bonuses come off, then the item's Destroy runs before the slot is
     /// cleared. The network prefab is named from the slot Image's sprite plus " prefab" under an
-    /// Items path, so a sprite named Potion spawns "Potion prefab". PhotonNetwork.Instantiate loads it from Resources and creates it for every
-    /// client at the position two parents above this object.
+    /// Items path, so a sprite named Potion spawns "Potion prefab". PhotonNetwork.Instantiate loads
+    /// it from Resources and creates it for every client at the position two parents above this
+    /// object.
     /// </summary>
     private void DropItemOutsideUI()
     {

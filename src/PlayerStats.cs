@@ -105,8 +105,8 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
 
         PV = GetComponent<PhotonView>();
 
-        // Retries once a frame until the PlayerInfo object reports updatedInfo. Each pass first asks
-        // MenuController to sync, and logs an error rather than throwing if that fails.
+        // Retries once a frame until the PlayerInfo object reports updatedInfo. Each pass first
+        // asks MenuController to sync, and logs an error rather than throwing if that fails.
         while (true)
         {
             try
