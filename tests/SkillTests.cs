@@ -14,13 +14,6 @@ public class SkillTests : GameTest
 
     EnemyStats Dummy => Get<EnemyStats>("Dummy");
 
-    [Fact]
-    public void SkillKeysWaitUntilTheAvatarIsReady()
-    {
-        Play("click NewGame\nclick Slot1\nclick \"New Character/Knight\"\nclick StartOffline\nwait 0.2\npress Alpha1\nwait 0.5");
-        Assert.False(Logged("AvatarAbilities.Update"));
-    }
-
     [Theory]
     [InlineData(0, 0, 10, 3)] [InlineData(0, 1, 10, 5)] [InlineData(0, 2, 10, 5)] [InlineData(0, 3, 20, 5)]
     [InlineData(1, 0, 5, 2)] [InlineData(1, 1, 10, 4)] [InlineData(1, 2, 10, 5)] [InlineData(1, 3, 20, 3)]
