@@ -64,8 +64,9 @@ public class Enemy : MonoBehaviour
     void FixedUpdate()
     {
 
-        if (GameObject.FindGameObjectWithTag("Player") == null) return;
-        target = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player == null) return;
+        target = player.GetComponent<Transform>();
        
         if (path == null)
         {

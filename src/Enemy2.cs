@@ -41,13 +41,14 @@ public class Enemy2 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (GameObject.FindGameObjectWithTag("Player") == null) return;
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player == null) return;
         if (patrol) Patrol();
         if (chase) Chase();
         if (attack) Attack();
         if (back) GoBack();
 
-        target = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
+        target = player.GetComponent<Transform>();
         
         if (Vector3.Distance(transform.position, target.position) < chaseRange && chaseTime < maxChaseTime)
         {
