@@ -17,7 +17,7 @@ public static class SaveSystem {
         BinaryFormatter formatter = new BinaryFormatter();
         string path = Application.persistentDataPath + "/Player.character" + pathEnding;
         // FileMode.Create overwrites any earlier save for the same suffix.
-        FileStream stream = new FileStream(path, FileMode.Create);
+        using FileStream stream = new FileStream(path, FileMode.Create);
 
         PlayerData data = new PlayerData(playerStats, playerLeveling, charClass);
 
@@ -38,7 +38,7 @@ public static class SaveSystem {
             BinaryFormatter formatter = new BinaryFormatter();
             // Only the types a save file holds may be deserialized
             formatter.Binder = new PlayerDataBinder();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             // The as cast gives null if the file holds some other root object.
             PlayerData data = formatter.Deserialize(stream) as PlayerData;
