@@ -19,7 +19,7 @@ public class AngryMage : MonoBehaviour
     float[] targetsDistance = new float[99];
     public Transform shotingTarget;
     public Transform walkingTarget;
-    int minDistance;
+    int nearestIndex;
     
     public float speed = 200f;
     public float attackRange;
@@ -28,7 +28,7 @@ public class AngryMage : MonoBehaviour
     public float chaseRange;
     public float nextWaypointDistance = 3f;
     public Animator animator;
-    EnemyStats isDead;
+    EnemyStats enemyStats;
     Transform startingPosition;
     Transform patrolPoint;
     Path path;
@@ -72,8 +72,8 @@ public class AngryMage : MonoBehaviour
     void FixedUpdate()
     {
       
-        isDead = gameObject.GetComponent<EnemyStats>();
-       if (!isDead.IsDead)
+        enemyStats = gameObject.GetComponent<EnemyStats>();
+       if (!enemyStats.IsDead)
         {
             targets = GameObject.FindGameObjectsWithTag("Player");
             if (targets.Length == 0) return;
@@ -85,21 +85,21 @@ public class AngryMage : MonoBehaviour
 
            
 
-            minDistance = 0;
+            nearestIndex = 0;
             if (targets.Length > 1)
             {
                 for (int i = 1; i < targets.Length; i++)
                 {
-                    if (targetsDistance[i] < targetsDistance[minDistance])
+                    if (targetsDistance[i] < targetsDistance[nearestIndex])
                     {
-                        minDistance = i;
+                        nearestIndex = i;
                     }
                 }
 
            
             }
-            target = targetsTransform[minDistance];
-            if (targetsDistance[minDistance] < 15 && !attack)
+            target = targetsTransform[nearestIndex];
+            if (targetsDistance[nearestIndex] < 15 && !attack)
             {
             walkingTarget = target;
             }
@@ -163,7 +163,7 @@ public class AngryMage : MonoBehaviour
         }
       
 
-        if (isDead.IsDead)
+        if (enemyStats.IsDead)
         {
             animator.SetBool("death", true);
         }

@@ -548,8 +548,8 @@ public class AvatarAbilities : MonoBehaviour
     void BlackHole()
     {
         MageAttack MA = avatarSetup.myCharacter.GetComponent<MageAttack>();
-        GameObject EWF = PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "Abilities", "BlackHole"), MA.firePoint.position, MA.firePoint.rotation);
-        EWF.GetComponent<Rigidbody2D>().AddForce(MA.firePoint.up * 3f, ForceMode2D.Impulse);
+        GameObject BH = PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "Abilities", "BlackHole"), MA.firePoint.position, MA.firePoint.rotation);
+        BH.GetComponent<Rigidbody2D>().AddForce(MA.firePoint.up * 3f, ForceMode2D.Impulse);
     }
 
     

@@ -48,20 +48,20 @@ public class EnemySpawn : MonoBehaviour
         avgLvl = sumOfLvls / playerCount;
         for (int i = 0; i < amountOfSkeletons; i++)
         {
-            var Enemy = PhotonNetwork.InstantiateRoomObject(Path.Combine("PhotonPrefabs", "Enemies", "Skeleton"), gameObject.transform.position, Quaternion.identity);
+            var enemy = PhotonNetwork.InstantiateRoomObject(Path.Combine("PhotonPrefabs", "Enemies", "Skeleton"), gameObject.transform.position, Quaternion.identity);
             // ChangeLevel adds to the prefab's level instead of setting it, so a level 1 skeleton
             // with average 3 becomes level 4.
-            Enemy.GetComponent<EnemyStats>().ChangeLevel(avgLvl);
+            enemy.GetComponent<EnemyStats>().ChangeLevel(avgLvl);
         }
         for (int i = 0; i < amountOfSlimes; i++)
         {
-            var Enemy = PhotonNetwork.InstantiateRoomObject(Path.Combine("PhotonPrefabs", "Enemies", "Slime"), gameObject.transform.position, Quaternion.identity);
-            Enemy.GetComponent<EnemyStats>().ChangeLevel(avgLvl);
+            var enemy = PhotonNetwork.InstantiateRoomObject(Path.Combine("PhotonPrefabs", "Enemies", "Slime"), gameObject.transform.position, Quaternion.identity);
+            enemy.GetComponent<EnemyStats>().ChangeLevel(avgLvl);
         }
         for (int i = 0; i < amountOfMages; i++)
         {
-            var Enemy = PhotonNetwork.InstantiateRoomObject(Path.Combine("PhotonPrefabs", "Enemies", "AngryMage"), gameObject.transform.position, Quaternion.identity);
-            Enemy.GetComponent<EnemyStats>().ChangeLevel(avgLvl);
+            var enemy = PhotonNetwork.InstantiateRoomObject(Path.Combine("PhotonPrefabs", "Enemies", "AngryMage"), gameObject.transform.position, Quaternion.identity);
+            enemy.GetComponent<EnemyStats>().ChangeLevel(avgLvl);
         }
 
 

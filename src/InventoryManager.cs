@@ -431,11 +431,11 @@ public class InventoryManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds a to the stored money; a negative value subtracts.
+    /// Adds amount to the stored money; a negative value subtracts.
     /// </summary>
-    public void ChangeMoney(int a)
+    public void ChangeMoney(int amount)
     {
-        myPlayerStats.money += a;
+        myPlayerStats.money += amount;
     }
     public int Money()
     {

@@ -57,9 +57,9 @@ public class PauseMenu : MonoBehaviour
 			// Only the locally owned PlayerStats is saved, and the save runs before the room is
 			// left.
 			GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
-			foreach (GameObject playerstat in players)
+			foreach (GameObject player in players)
 			{
-				var stats = playerstat.GetComponent<PlayerStats>();
+				var stats = player.GetComponent<PlayerStats>();
 				if (stats.photonView.IsMine == true)
 				stats.Save();
 			}

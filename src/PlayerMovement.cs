@@ -25,7 +25,7 @@ public class PlayerMovement : MonoBehaviour
 
     public ParticleSystem dust;
 
-    PlayerStats isDead;
+    PlayerStats playerStats;
     void Start()
     {
         PV = GetComponent<PhotonView>();
@@ -44,8 +44,8 @@ public class PlayerMovement : MonoBehaviour
     void Update()
     {
         // Looked up every frame. A dead player neither moves nor searches for an Animator.
-        isDead = gameObject.GetComponent<PlayerStats>();
-        if (isDead.IsDead == false)
+        playerStats = gameObject.GetComponent<PlayerStats>();
+        if (playerStats.IsDead == false)
         {
             if (PV.IsMine && animatorSet == true)
             {

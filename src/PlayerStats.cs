@@ -214,8 +214,8 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
         if (!PV.IsMine)
             return;
         // The avatar's characterValue is saved alongside the stats and the leveling data.
-        int x = gameObject.GetComponent<AvatarSetup>().characterValue;
-        SaveSystem.SavePlayer(this, gameObject.GetComponent<PlayerLeveling>(), System.Convert.ToString(playerInfo.currentSlot), x);
+        int characterClass = gameObject.GetComponent<AvatarSetup>().characterValue;
+        SaveSystem.SavePlayer(this, gameObject.GetComponent<PlayerLeveling>(), System.Convert.ToString(playerInfo.currentSlot), characterClass);
         print("saved");
     }
 

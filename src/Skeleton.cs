@@ -17,7 +17,7 @@ public class Skeleton : MonoBehaviour
     private GameObject[] targets = new GameObject[99];
     private Transform[] targetsTransform = new Transform[99];
     private float[] targetsDistance = new float[99];
-    private int minDistance;
+    private int nearestIndex;
     public float speed = 200f;
     public float attackForce = 10f;
     public float nextWaypointDistance = 3f;
@@ -27,7 +27,7 @@ public class Skeleton : MonoBehaviour
     public float chaseRange;
 
     public Animator animator;
-    EnemyStats isDead;
+    EnemyStats enemyStats;
 
     Pathfinding.Path path;
     int currentWaypoint = 0;
@@ -79,9 +79,9 @@ public class Skeleton : MonoBehaviour
 
     void FixedUpdate()
     {
-        isDead = gameObject.GetComponent<EnemyStats>();
+        enemyStats = gameObject.GetComponent<EnemyStats>();
 
-        if (!isDead.IsDead)
+        if (!enemyStats.IsDead)
         {
             targets = GameObject.FindGameObjectsWithTag("Player");
             if (targets.Length == 0) return;
@@ -91,20 +91,20 @@ public class Skeleton : MonoBehaviour
                 targetsTransform[i] = targets[i].GetComponent<Transform>();
                 targetsDistance[i] = Vector2.Distance(body.position, targetsTransform[i].position);
             }
-            minDistance = 0;
+            nearestIndex = 0;
             if (targets.Length > 1)
             {
                 for (int i = 1; i < targets.Length; i++)
                 {
-                    if (targetsDistance[i] < targetsDistance[minDistance])
+                    if (targetsDistance[i] < targetsDistance[nearestIndex])
                     {
-                        minDistance = i;
+                        nearestIndex = i;
                     }
                 }
             }
-            target = targetsTransform[minDistance];
+            target = targetsTransform[nearestIndex];
 
-            if (targetsDistance[minDistance] < 15 && attack != true) walkingTarget = target; else walkingTarget = startingPosition;
+            if (targetsDistance[nearestIndex] < 15 && attack != true) walkingTarget = target; else walkingTarget = startingPosition;
             shotingTarget = target;
 
             if (path == null)
@@ -164,7 +164,7 @@ public class Skeleton : MonoBehaviour
                 
             }
         }
-        if (isDead.IsDead)
+        if (enemyStats.IsDead)
         {
             animator.SetBool("death", true);
         }

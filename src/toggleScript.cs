@@ -29,12 +29,12 @@ public class toggleScript : MonoBehaviour
     public bool isQuestLogEnabled = false;
 
     public GameObject itemSaveManager;
-    PauseMenu isPauseOn;
+    PauseMenu pauseMenu;
 
 
     IEnumerator Start()
     {
-        isPauseOn = GameObject.Find("MenuCanvas").GetComponent<PauseMenu>();
+        pauseMenu = GameObject.Find("MenuCanvas").GetComponent<PauseMenu>();
 
         // The inventory and quest log stay active for 0.2 seconds so their components can
         // initialise before they are hidden, unless a hotkey opened them meanwhile.
@@ -71,7 +71,7 @@ public class toggleScript : MonoBehaviour
 
         // The pause branch deactivates the panels and clears their flags; panels are not reopened
         // when the menu closes.
-        if (isPauseOn.inGameMenuIsOn)
+        if (pauseMenu.inGameMenuIsOn)
         {
             isQuestLogEnabled = AreStatsEnabled = AreSpellsEnabled = IsInventoryEnabled = false;
             questLog.SetActive(false);
