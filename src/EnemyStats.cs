@@ -117,10 +117,9 @@ public class EnemyStats : MonoBehaviour, IPunObservable
             int roll = UnityEngine.Random.Range(0, 100);
             if (roll <= dropChance[i] && PhotonNetwork.IsMasterClient)
             {
-                var name = dropItem[i].name;
                 // Drops are spawned by prefab name from the Items resources folder, by the master
                 // client alone, since every client's trigger calls Die.
-                var item = PhotonNetwork.Instantiate(Path.Combine("Items", name), gameObject.transform.position, gameObject.transform.rotation);
+                PhotonNetwork.Instantiate(Path.Combine("Items", dropItem[i].name), gameObject.transform.position, gameObject.transform.rotation);
             }
         }
         // The four-second delayed destroy in RPC_DestroyThisObject runs on every client.

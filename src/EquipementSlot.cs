@@ -22,16 +22,16 @@ public class EquipementSlot : ItemSlot
         {
             return true;
         }
-        EquipableItem EquipableItem = item as EquipableItem;
-        if (EquipableItem == null)
+        EquipableItem equipableItem = item as EquipableItem;
+        if (equipableItem == null)
         {
             return false;
         }
         // Refreshes canEquip against the player's current level and class before deciding.
-        EquipableItem.CheckItemRequirements();
-        if (EquipableItem.canEquip)
+        equipableItem.CheckItemRequirements();
+        if (equipableItem.canEquip)
         {
-            return EquipableItem != null && EquipableItem.EquipementType == EquipementType;
+            return equipableItem != null && equipableItem.EquipementType == EquipementType;
         }
         else
         {

@@ -356,7 +356,7 @@ public class InventoryManager : MonoBehaviour
         draggedSlot.Item.Destroy();
 
         string prefabName = draggedSlot.gameObject.GetComponent<Image>().sprite.name + " prefab";
-        GameObject itemToDrop = PhotonNetwork.Instantiate(Path.Combine("Items", prefabName), transform.parent.parent.position, transform.rotation, 0);
+        PhotonNetwork.Instantiate(Path.Combine("Items", prefabName), transform.parent.parent.position, transform.rotation, 0);
 
         draggedSlot.Item = null;
     }

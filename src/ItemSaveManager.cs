@@ -118,9 +118,9 @@ public class ItemSaveManager : MonoBehaviour
 
             // The saved ID must belong to an equipable item, because the copy is cast to
             // EquipableItem for equipping.
-            Item tmpitm = itemDatabase.GetItemCopy(itemSlotSaveData.ItemID);
-            inventoryManager.inventory.AddItem(tmpitm);
-            inventoryManager.Equip(((EquipableItem)tmpitm));
+            Item item = itemDatabase.GetItemCopy(itemSlotSaveData.ItemID);
+            inventoryManager.inventory.AddItem(item);
+            inventoryManager.Equip((EquipableItem)item);
         }
     }
 

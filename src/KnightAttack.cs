@@ -55,7 +55,6 @@ public class KnightAttack : MonoBehaviour
         if (this.PV.IsMine)
         {
             weapon = PhotonNetwork.Instantiate("SwordP", firePoint.position, firePoint.rotation, 0);
-            Rigidbody2D weaponRb = weapon.GetComponentInChildren<Rigidbody2D>();
             weapon.transform.parent = this.gameObject.transform.parent;
             return weapon;
         } else return null;

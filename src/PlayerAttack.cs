@@ -22,7 +22,7 @@ public class PlayerAttack : MonoBehaviour
     }
     void SpawnWeapon()
     {
-        GameObject weapon = Instantiate(weaponPrefab, firePoint.position, firePoint.rotation);
+        Instantiate(weaponPrefab, firePoint.position, firePoint.rotation);
         Shoot();
     }
 }

@@ -172,9 +172,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
     IEnumerator setAnimator()
     {
         yield return new WaitForSeconds(2f);
-        Animator myAnim = GetComponentsInChildren<Animator>(true).FirstOrDefault(x => x.gameObject.transform.parent != this.transform.parent);
-
-        animator = myAnim;
+        animator = GetComponentsInChildren<Animator>(true).FirstOrDefault(x => x.gameObject.transform.parent != this.transform.parent);
     }
 
     IEnumerator AutoSave(float seconds = 15f)
@@ -258,7 +256,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
             int realAmount = amount - (amount / (100 - armor));
         if (realAmount > 0)
         {
-            ChangeHealth(-(amount - (amount / (100 - armor))));
+            ChangeHealth(-realAmount);
         }
     }
 

@@ -41,8 +41,7 @@ public class SaveSlot : MonoBehaviour
             //Turn off the delete button in the EMPTY save slot
             GameObject.Find("DeleteSave" + slot).SetActive(false);
 
-            string emptyText = "EMPTY";
-            gameObject.GetComponentInChildren<Text>().text = emptyText;
+            gameObject.GetComponentInChildren<Text>().text = "EMPTY";
         }
         else if(data == null)
         {
@@ -51,11 +50,8 @@ public class SaveSlot : MonoBehaviour
         }
         else
         {
-            PlayerLeveling playerLevel = gameObject.GetComponent<PlayerLeveling>();
-            AvatarSetup avatar = gameObject.GetComponent<AvatarSetup>();
             // For class 1 at level 7 the label reads Archer, then a line break, then Level:7.
-            string txt = characterNames[data.characterClass] + "\nLevel:" + data.level.ToString();
-            gameObject.GetComponentInChildren<Text>().text = txt;
+            gameObject.GetComponentInChildren<Text>().text = characterNames[data.characterClass] + "\nLevel:" + data.level.ToString();
         }
 
     }

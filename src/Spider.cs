@@ -189,8 +189,7 @@ public class Spider : MonoBehaviour
         Vector3 lookDir = shotingTarget.position - (Vector3)body.position;
         float angle = Mathf.Atan2(lookDir.y, lookDir.x) * Mathf.Rad2Deg;
         Quaternion rotation = Quaternion.Euler(0, 0, angle);
-        GameObject arrow = PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "Abilities", "AttackSmoke"), transform.position + new Vector3(animator.GetInteger("LastDirection") == 1 ? -0.2f : 0.2f, 0.6f, 0), rotation, 0);
-        Rigidbody2D rb = arrow.GetComponent<Rigidbody2D>();
+        PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs", "Abilities", "AttackSmoke"), transform.position + new Vector3(animator.GetInteger("LastDirection") == 1 ? -0.2f : 0.2f, 0.6f, 0), rotation, 0);
         timeBtwShoots = startTimeBtwShoots;
         yield return new WaitForSeconds(seconds);
         attack = false;
