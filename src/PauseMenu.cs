@@ -35,7 +35,7 @@ public class PauseMenu : MonoBehaviour
 		}
 	}
 
-	// metoda powrotu do gry, po naciœnieciu przycisku 
+	// metoda powrotu do gry, po naciśnieciu przycisku 
 	public void BackToGame()
 	{
 		// The options and key-binds panels are hidden too, so none stays open after closing.
@@ -47,11 +47,11 @@ public class PauseMenu : MonoBehaviour
 
 	private void GoToGameMenu()
 	{
-		InGameMenuUI.SetActive(true);     //wyœweltenie UI Pauzy
+		InGameMenuUI.SetActive(true);     //wyśweltenie UI Pauzy
 		inGameMenuIsOn = true;
 	}
 
-	// metoda powrotu do menu g³ównego, po naciœnieciu przycisku
+	// metoda powrotu do menu głównego, po naciśnieciu przycisku
 	public void BackToMainMenu()
 	{
 			// Only the locally owned PlayerStats is saved, and the save runs before the room is

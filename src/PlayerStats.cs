@@ -59,7 +59,7 @@ public class PlayerStats : MonoBehaviourPunCallbacks,IPunObservable
     public int currentScene;
 
 
-    //counter playersInPortal
+    //counter of players close enough to revive
     int playerCount = 0;
     /// <summary>
     /// Prevents a second checkToRevive from starting while one is running.

@@ -66,13 +66,13 @@ public class SaveSlot : MonoBehaviour
             GameObject.Find("MenuController").GetComponent<MenuController>().currentSlot = int.Parse(slot);
 
             // Panels are shown by moving them to their local origin, not by activating them.
-            GameObject.Find("New Character").transform.localPosition = new Vector3(0, 0, 0); //Move forward the New Character Ui ButtonsGameObjectss
+            GameObject.Find("New Character").transform.localPosition = new Vector3(0, 0, 0); //Move forward the New Character Ui Buttons
             transform.parent.gameObject.SetActive(false);//Disable slots view
         }
         else if ( data != null && menuController.creatingNew)
         {
             //Create a prompt for overwriting confirmation
-            GameObject.Find("Prompt").transform.localPosition = new Vector3(0, 0, 0); //Move forward the Prompt Panel ButtonsGameObjectss
+            GameObject.Find("Prompt").transform.localPosition = new Vector3(0, 0, 0); //Move forward the Prompt Panel Buttons
             GameObject.Find("MenuController").GetComponent<MenuController>().currentSlot = int.Parse(slot);
         }
         else if (data != null && !menuController.creatingNew)
