@@ -95,6 +95,12 @@ public class toggleScript : MonoBehaviour
             manaBar.SetActive(true);
             naviBar.SetActive(true);
             
+            // The hotkeys open only the local player's own panels, not a teammate's.
+            if (!GetComponentInParent<Photon.Pun.PhotonView>().IsMine)
+            {
+                return;
+            }
+
             if (Input.GetKeyDown(KeyCode.L))
             {
                 if (isQuestLogEnabled)

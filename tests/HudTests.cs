@@ -72,6 +72,17 @@ public class HudTests : GameTest
     }
 
     [Fact]
+    public void WithATeammateJoinedOnlyTheOwnPanelsOpenAndSpendPoints()
+    {
+        NewCharacter(0, start: "StartOnline");
+        Leveling.GainExperience(100);
+        Play("join Bob 3 3\nwait 1.5\npress C\npress N\nwait 0.1\nclick StrButton\nclick skill3_button\nwait 0.1");
+        Assert.Equal((2, 0), (Stats.strength, Stats.statPoints));
+        Assert.Equal(new[] { 0, 0, 1, 0 }, Stats.skillLevels);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Player"), a => a.transform.Find("Canvas/StatsPanel").gameObject.activeSelf);
+    }
+
+    [Fact]
     public void EscapeClosesTheOpenPanels()
     {
         NewCharacter(0);
